@@ -299,7 +299,6 @@ namespace TextClock
             TextTime = "IT IS ";
 
             Now = DateTime.Now;
-            int seconds = Now.Second;
             int minutes = Now.Minute;
             int hours = Now.Hour;
 

@@ -344,9 +344,7 @@ namespace TextClock
 
             // This throws if n has no entry. FillMapping must therefore run before the first tick,
             // which the constructor ensures.
-            string value = Mapping.Where(m => m.Key == n).ToList()[0].Value;
-
-            return value;
+            return Mapping.Where(m => m.Key == n).ToList()[0].Value;
         }
         #endregion
 
@@ -437,17 +435,11 @@ namespace TextClock
         {
             char[] charArray = CHAR_SEQUENCE.ToCharArray();
 
-            int charIndex = 0;
-
             for (int i = 0; i < charArray.Length; i++)
             {
-                char c = charArray[i];
-
-                // charIndex always equals i, so index 23 goes to row 2, column 1. A longer
-                // sequence would throw IndexOutOfRange here.
-                CharGrid[i / 11, charIndex % 11] = c;
-
-                charIndex++;
+                // Index 23 goes to row 2, column 1. A longer sequence would throw
+                // IndexOutOfRange here.
+                CharGrid[i / 11, i % 11] = charArray[i];
             }
         }
         #endregion
